@@ -5,36 +5,6 @@ namespace PoiEditor
     using System.IO;
     using System.Text;
 
-    /// <summary>管理するポイントデータの種別.</summary>
-    public enum PoiDataType
-    {
-        /// <summary>迷WAN 512MB Registered.POI.</summary>
-        MIN,
-
-        /// <summary>迷WAN 512MB Orbis.POI.</summary>
-        ORBIS,
-
-        /// <summary>迷WAN 2GB Registered.POI.</summary>
-        // ReSharper disable once IdentifierTypo
-        REGIST34,
-
-        /// <summary>迷WAN 2GB Orbis.POI.</summary>
-        ORBIS_V2,
-
-        /// <summary>XROAD RM-A4000 登録地点.DAT.</summary>
-        // ReSharper disable once IdentifierTypo
-        REGISTRMA4,
-
-        /// <summary>XROAD RM-A4000 オービス.DAT.</summary>
-        ORBIS_RMA4,
-
-        /// <summary>XROAD RM-XR502 POIS.DAT.</summary>
-        REGISTXR7,
-
-        /// <summary>迷WAN FavList.txt.</summary>
-        FAVLIST
-    }
-
     /// <summary>
     /// POIデータの入出力を管理するクラスです
     /// </summary>
@@ -889,6 +859,8 @@ namespace PoiEditor
                     return "XROAD RM-A4000 登録地点ファイル";
                 case PoiDataType.ORBIS_RMA4: // XROAD RM-A4000 オービス.DAT
                     return "XROAD RM-A4000 オービス地点ファイル";
+                case PoiDataType.REGISTXR7: // XROAD RM-XR502 POIS.DAT
+                    return "XROAD RM-XR502 登録地点ファイル";
                 case PoiDataType.FAVLIST: // 迷WAN FavList.txt
                     return "FavList";
             }

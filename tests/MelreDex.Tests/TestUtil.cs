@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using PoiEditor;
+
+namespace MelreDex.Tests
+{
+    /// <summary>Reaches the private members of the forms, as their own handlers do.</summary>
+    static class TestUtil
+    {
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            try
+            {
+                return target.GetType().GetMethod(method, All).Invoke(target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, All).GetValue(target);
+        }
+
+        /// <summary>Runs a handler with EventArgs.Empty, as a menu click does.</summary>
+        public static void Click(object form, string handler)
+        {
+            Call(form, handler, form, EventArgs.Empty);
+        }
+
+        /// <summary>Acts on the first open form of type T as soon as the modal loop shows it.</summary>
+        public static void WhenShown<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is T)
+                    {
+                        timer.Stop();
+                        act((T)f);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public static byte[] Save(PoiData2 data)
+        {
+            MemoryStream ms = new MemoryStream();
+            string err;
+            if (!data.writeToStream(ms, out err)) throw new Exception(err);
+            return ms.ToArray();
+        }
+
+        public static PoiData2 Read(byte[] bytes)
+        {
+            PoiData2 data = new PoiData2();
+            string err;
+            if (!data.readFromStream(new MemoryStream(bytes), out err)) throw new Exception(err);
+            return data;
+        }
+
+        /// <summary>A list of the type with three points in Tokyo coordinates, genres 3, 5 and 10, directions 0, 90 and none.</summary>
+        public static PoiData2 Sample(PoiDataType type)
+        {
+            PoiData2 data = new PoiData2();
+            data.setDataType(type);
+            string[] names = { "東京タワー", "大阪城", "札幌" };
+            double[,] at = { { 35.6554, 139.7488 }, { 34.6842, 135.5232 }, { 43.0652, 141.3508 } };
+            byte[] genres = { 3, 5, 10 };
+            short[] dirs = { 0, 90, 999 };
+            for (int i = 0; i < 3; i++)
+            {
+                IPoint2 p = data.createNewData();
+                p.Name = names[i];
+                p.setLocationTokyo(at[i, 0], at[i, 1]);
+                p.Genre = genres[i];
+                p.Dir = dirs[i];
+                data.add(p);
+            }
+            return data;
+        }
+    }
+}
