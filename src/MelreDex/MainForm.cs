@@ -1387,8 +1387,8 @@ namespace MelreDex
 			if (pt == null) {
 				return;
 			}
-            // Holding Shift skips the confirmation. RemoveDataWarning is not checked here.
-            if ((ModifierKeys & Keys.Shift) == 0 &&
+            // Holding Shift, or turning RemoveDataWarning off, skips the confirmation.
+            if ((ModifierKeys & Keys.Shift) == 0 && setting.RemoveDataWarning &&
                 (DialogResult.Yes != MessageBox.Show(this,
                     "現在選択しているデータを削除しますか？",
                     strAppName,

@@ -472,9 +472,7 @@ namespace PoiEditor
                         case PoiDataType.MIN: // 迷WAN 512MB Registerd
                         case PoiDataType.FAVLIST: // 迷WAN FavList.txt
                             sw.WriteLine("\"名称\",\"経度(ミリ秒,TOKYO)\",\"緯度(ミリ秒,TOKYO)\"");
-                            // The loop casts each item to PointInfo12, so FavList items must be of
-                            // that type or the cast throws and the catch reports it.
-                            foreach (PointInfo12 point in this.data)
+                            foreach (IPoint2 point in this.data)
                             {
                                 sw.WriteLine(
                                     string.Format(
@@ -640,6 +638,7 @@ namespace PoiEditor
                         switch (this.datatype)
                         {
                             case PoiDataType.MIN:
+                            case PoiDataType.FAVLIST:
                                 point.Name = tokens[0];
                                 // Columns are longitude then latitude in milliseconds, while
                                 // setLocationTokyo takes latitude first.

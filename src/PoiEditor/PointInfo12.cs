@@ -149,8 +149,8 @@ namespace PoiEditor
 
 		internal PointInfo12()
 		{
-			_lon = 35.654865222222222;
-			_lat = 139.7445838888888889;
+			_lat = 35.654865222222222;
+			_lon = 139.7445838888888889;
 		}
 
 		public override string Name{get{return _name;}set{_name=value;}}

@@ -417,12 +417,8 @@ namespace PoiEditor
         /// <returns></returns>
         public override IPoint2 Clone()
         {
-            PointInfo34 info = new PointInfo34();
-            info._name = _name;
-            info._lon = _lon;
-            info._lat = _lat;
-            info._genre = _genre;
-            return info;
+            // A copy of the point's own class, so a subclass clone keeps its record layout.
+            return (IPoint2)this.MemberwiseClone();
         }
     }
 
@@ -599,11 +595,8 @@ namespace PoiEditor
         /// <returns></returns>
         public override IPoint2 Clone()
         {
-            OrbisInfo34 info = new OrbisInfo34();
-            info._lon = _lon;
-            info._lat = _lat;
-            info._dir = _dir;
-            return info;
+            // A copy of the point's own class, so a subclass clone keeps its record layout.
+            return (IPoint2)this.MemberwiseClone();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows.Forms;
 using PoiEditor;
 using Xunit;
@@ -12,7 +13,7 @@ namespace MelreDex.Tests
         {
             MainForm form = new MainForm(null);
             string[] listed = null;
-            WhenShown<DataTypeSelectDialog>(dialog =>
+            using (WhenShown<DataTypeSelectDialog>(dialog =>
             {
                 ListBox list = Get<ListBox>(dialog, "listBoxDataType");
                 listed = new string[list.Items.Count];
@@ -20,8 +21,10 @@ namespace MelreDex.Tests
                 Assert.Equal((int)PoiDataType.REGIST34, list.SelectedIndex);
                 list.SelectedIndex = (int)PoiDataType.REGISTXR7;
                 dialog.DialogResult = DialogResult.OK;
-            });
-            Click(form, "MenuItemFileNew_Click");
+            }))
+            {
+                Click(form, "MenuItemFileNew_Click");
+            }
 
             Assert.Equal(8, listed.Length);
             Assert.Equal("XROAD RM-XR502 登録地点ファイル", listed[(int)PoiDataType.REGISTXR7]);
@@ -55,6 +58,27 @@ namespace MelreDex.Tests
                 Assert.Equal(written[i].LongitudeTokyo, read[i].LongitudeTokyo, 5);
                 Assert.Equal(written[i].Genre, read[i].Genre);
                 Assert.Equal(written[i].Dir, read[i].Dir);
+            }
+        }
+    
+        [Fact]
+        public void FavListExportsToCsvAndImportsBack()
+        {
+            PoiData2 favlist = Sample(PoiDataType.FAVLIST);
+            MemoryStream csv = new MemoryStream();
+            string err;
+            Assert.True(favlist.writeAsCsv(csv, out err), err);
+
+            PoiData2 imported = new PoiData2();
+            imported.setDataType(PoiDataType.FAVLIST);
+            int count;
+            Assert.True(imported.ReadFromCsv(new MemoryStream(csv.ToArray()), out count));
+            Assert.Equal(3, count);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(favlist[i].Name, imported[i].Name);
+                Assert.Equal(favlist[i].LatitudeWGS, imported[i].LatitudeWGS, 5);
+                Assert.Equal(favlist[i].LongitudeWGS, imported[i].LongitudeWGS, 5);
             }
         }
     }

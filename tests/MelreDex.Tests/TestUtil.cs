@@ -1,8 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using PoiEditor;
+using Xunit;
+
+// Mono's X11 driver is not safe for windows on several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MelreDex.Tests
 {
@@ -34,8 +39,8 @@ namespace MelreDex.Tests
             Call(form, handler, form, EventArgs.Empty);
         }
 
-        /// <summary>Acts on the first open form of type T as soon as the modal loop shows it.</summary>
-        public static void WhenShown<T>(Action<T> act) where T : Form
+        /// <summary>Acts on the first open form of type T once a modal loop shows it; dispose to stop waiting.</summary>
+        public static IDisposable WhenShown<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -52,6 +57,40 @@ namespace MelreDex.Tests
                 }
             };
             timer.Start();
+            return timer;
+        }
+
+        /// <summary>A main window on a temporary file of the data, with the list's nodes found by name.</summary>
+        public static MainForm Open(PoiData2 data, out string path)
+        {
+            path = Path.GetTempFileName();
+            File.WriteAllBytes(path, Save(data));
+            return new MainForm(path);
+        }
+
+        public static TreeNode Select(MainForm form, string name)
+        {
+            TreeView tree = Get<TreeView>(form, "treeView");
+            foreach (TreeNode top in tree.Nodes)
+            {
+                foreach (TreeNode node in new[] { top }.Concat(top.Nodes.Cast<TreeNode>()))
+                {
+                    if (node.Text == name || (node.Tag is IPoint2 && ((IPoint2)node.Tag).Name == name))
+                    {
+                        tree.SelectedNode = node;
+                        return node;
+                    }
+                }
+            }
+            throw new ArgumentException(name);
+        }
+
+        /// <summary>Writes the window's list as 上書き保存 does and reads it back.</summary>
+        public static PoiData2 SaveAndRead(MainForm form)
+        {
+            MemoryStream ms = new MemoryStream();
+            Assert.True((bool)Call(form, "SaveData", ms));
+            return Read(ms.ToArray());
         }
 
         public static byte[] Save(PoiData2 data)
