@@ -24,7 +24,8 @@ namespace MelreDex.Tests
             }
             catch (TargetInvocationException ex)
             {
-                throw ex.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
             }
         }
 
@@ -39,7 +40,7 @@ namespace MelreDex.Tests
             Call(form, handler, form, EventArgs.Empty);
         }
 
-        /// <summary>Acts on the first open form of type T once a modal loop shows it; dispose to stop waiting.</summary>
+        /// <summary>Acts on the first modal form of type T once it shows; dispose to stop waiting.</summary>
         public static IDisposable WhenShown<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer();
@@ -48,7 +49,7 @@ namespace MelreDex.Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f is T)
+                    if (f is T && f.Modal)
                     {
                         timer.Stop();
                         act((T)f);
@@ -91,6 +92,50 @@ namespace MelreDex.Tests
             MemoryStream ms = new MemoryStream();
             Assert.True((bool)Call(form, "SaveData", ms));
             return Read(ms.ToArray());
+        }
+
+        /// <summary>Answers a message box or dialog as its button would.</summary>
+        public static Action<Form> Answer(DialogResult result, Action asked = null)
+        {
+            return box =>
+            {
+                if (asked != null) asked();
+                box.DialogResult = result;
+            };
+        }
+
+        /// <summary>The settings file of the running program, which is the test host here.</summary>
+        public static string SettingPath
+        {
+            get { return Path.ChangeExtension(Application.ExecutablePath, ".setting"); }
+        }
+
+        /// <summary>A main window with the shipped map services, as the program loads them beside itself.</summary>
+        public static MainForm WithServices(MainForm form)
+        {
+            Get<MapServices>(form, "services").Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MapService.xml"));
+            return form;
+        }
+
+        /// <summary>Points the form's 指定したブラウザ at a script that writes its argument to the returned file.</summary>
+        public static string RecordingBrowser(MainForm form)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string script = Path.Combine(dir, "browser.sh");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$1\" > \"$0.arg\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            MainForm.PoiEditorSetting setting = Get<MainForm.PoiEditorSetting>(form, "setting");
+            setting.OpenSpecifiedBrowser = true;
+            setting.BrowserFullPathName = script;
+            return script + ".arg";
+        }
+
+        public static string WaitForFile(string path)
+        {
+            for (int i = 0; i < 100 && !File.Exists(path); i++) System.Threading.Thread.Sleep(100);
+            System.Threading.Thread.Sleep(100);
+            return File.ReadAllText(path).Trim();
         }
 
         public static byte[] Save(PoiData2 data)
