@@ -138,6 +138,11 @@ namespace MelreDex.Tests
             return File.ReadAllText(path).Trim();
         }
 
+        public static DragEventArgs Drop(IDataObject data, int x = 0, int y = 0)
+        {
+            return new DragEventArgs(data, 0, x, y, DragDropEffects.All, DragDropEffects.Move);
+        }
+
         public static byte[] Save(PoiData2 data)
         {
             MemoryStream ms = new MemoryStream();
