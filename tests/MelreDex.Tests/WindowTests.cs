@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using PoiEditor;
 using Xunit;
@@ -198,6 +199,9 @@ namespace MelreDex.Tests
             try
             {
                 domain.DoCallBack(ShowVersionWhenIdle);
+                // The program asks the clipboard's owner for its formats as it starts; an owner in
+                // this domain, blocked meanwhile, would keep it waiting until the request times out.
+                ReleaseClipboard();
                 domain.ExecuteAssembly(typeof(MainForm).Assembly.Location);
                 Assert.Equal("MelreDex のバージョン情報", domain.GetData("title"));
                 Assert.Equal("MelreDex\n\n-", domain.GetData("label"));
@@ -208,6 +212,18 @@ namespace MelreDex.Tests
                 AppDomain.Unload(domain);
                 File.Delete(SettingPath);
             }
+        }
+
+        [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+        [DllImport("libX11.so.6")] static extern int XSetSelectionOwner(IntPtr display, IntPtr selection, IntPtr owner, IntPtr time);
+        [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+
+        static void ReleaseClipboard()
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            XSetSelectionOwner(display, XInternAtom(display, "CLIPBOARD", false), IntPtr.Zero, IntPtr.Zero);
+            XCloseDisplay(display);
         }
 
         static void ShowVersionWhenIdle()
