@@ -274,6 +274,7 @@ namespace MelreDex
         private void ResetView() {
             lock(treeView) {
                 treeView.BeginUpdate();
+                treeView.SelectedNode = null;
                 treeView.Nodes.Clear();
                 genreNodes.Clear();
                 if (data != null) {
@@ -2089,6 +2090,7 @@ namespace MelreDex
             this.toolStripButtonMoveUp,
             this.toolStripButtonMoveDown,
             this.toolStripButtonURI});
+            this.toolStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.VerticalStackWithOverflow;
             this.toolStrip.Location = new System.Drawing.Point(0, 0);
             this.toolStrip.Name = "toolStrip";
             this.toolStrip.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;

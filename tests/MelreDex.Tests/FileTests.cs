@@ -14,28 +14,42 @@ namespace MelreDex.Tests
         [Fact]
         public void NewFileTakesTheTypeChosenInTheDialog()
         {
-            MainForm form = new MainForm(null);
-            string[] listed = null;
-            using (WhenShown<DataTypeSelectDialog>(dialog =>
+            string path;
+            MainForm form = Open(Sample(PoiDataType.FAVLIST), out path);
+            Get<MainForm.PoiEditorSetting>(form, "setting").BackupWarning = false;
+            form.Show();
+            try
             {
-                ListBox list = Get<ListBox>(dialog, "listBoxDataType");
-                listed = new string[list.Items.Count];
-                list.Items.CopyTo(listed, 0);
-                Assert.Equal((int)PoiDataType.REGIST34, list.SelectedIndex);
-                list.SelectedIndex = (int)PoiDataType.REGISTXR7;
-                dialog.DialogResult = DialogResult.OK;
-            }))
-            {
-                Click(form, "MenuItemFileNew_Click");
-            }
+                Select(form, "大阪城");
+                string[] listed = null;
+                using (WhenShown<DataTypeSelectDialog>(dialog =>
+                {
+                    ListBox list = Get<ListBox>(dialog, "listBoxDataType");
+                    listed = new string[list.Items.Count];
+                    list.Items.CopyTo(listed, 0);
+                    Assert.Equal((int)PoiDataType.FAVLIST, list.SelectedIndex);
+                    list.SelectedIndex = (int)PoiDataType.REGISTXR7;
+                    dialog.DialogResult = DialogResult.OK;
+                }))
+                {
+                    Click(form, "MenuItemFileNew_Click");
+                }
 
-            Assert.Equal(8, listed.Length);
-            Assert.Equal("XROAD RM-XR502 登録地点ファイル", listed[(int)PoiDataType.REGISTXR7]);
-            Assert.DoesNotContain(null, listed);
-            PoiData2 data = Get<PoiData2>(form, "data");
-            Assert.Equal(PoiDataType.REGISTXR7, data.currentDataType);
-            Assert.Equal("MelreDex - 新規", form.Text);
-            Assert.Equal("[XROAD(RM-XR502) Registered]", Get<ToolStripStatusLabel>(form, "labelDataType").Text);
+                Assert.Equal(8, listed.Length);
+                Assert.Equal("XROAD RM-XR502 登録地点ファイル", listed[(int)PoiDataType.REGISTXR7]);
+                Assert.DoesNotContain(null, listed);
+                PoiData2 data = Get<PoiData2>(form, "data");
+                Assert.Equal(PoiDataType.REGISTXR7, data.currentDataType);
+                Assert.Equal("MelreDex - 新規", form.Text);
+                Assert.Equal("[XROAD(RM-XR502) Registered]", Get<ToolStripStatusLabel>(form, "labelDataType").Text);
+                TreeView tree = Get<TreeView>(form, "treeView");
+                Assert.Equal(9, tree.Nodes.Count);
+                Assert.All(tree.Nodes.Cast<TreeNode>(), node => Assert.Empty(node.Nodes));
+            }
+            finally
+            {
+                form.Dispose();
+            }
         }
 
         [Theory]
