@@ -86,7 +86,7 @@ namespace KmlUtil
                     var strStyleId = attrId.Value;
 
                     // Iconというノードが存在するか確認
-                    foreach (XmlNode child in nodeStyle.ChildNodes)
+                    foreach (XmlNode child in nodeStyle.SelectNodes(@".//kmlns:Icon", nsmgr))
                     {
                         if (child.Name == "Icon")
                         {
@@ -151,18 +151,18 @@ namespace KmlUtil
                     continue;
                 }
                 // The text holds longitude first, for example "139.7,35.6,0" gives longitude 139.7
-                // and latitude 35.6. The altitude is ignored. TryParse uses the current culture.
+                // and latitude 35.6. The altitude is ignored. TryParse uses the invariant culture.
                 string[] lonlatalt = coordinatesNode.InnerText.Split(new char[] { ',' });
                 double lon, lat;
                 if (lonlatalt == null || lonlatalt.Length < 2)
                 {
                     continue;
                 }
-                if (!double.TryParse(lonlatalt[0], out lon))
+                if (!double.TryParse(lonlatalt[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out lon))
                 {
                     continue;
                 }
-                if (!double.TryParse(lonlatalt[1], out lat))
+                if (!double.TryParse(lonlatalt[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out lat))
                 {
                     continue;
                 }

@@ -247,7 +247,7 @@ namespace MelreDex
             s_width = (pt.X + Size.Width <= screen.Right) ? pt.X : screen.Right - Size.Width;
             // If the form would run past the bottom of the work area, it goes above the item
             // instead of below it.
-            s_height = (pt.Y + itemheight + Size.Height <= screen.Bottom) ? pt.Y + itemheight : pt.Y - this.Size.Height - itemheight;
+            s_height = (pt.Y + itemheight + Size.Height <= screen.Bottom) ? pt.Y + itemheight : pt.Y - this.Size.Height;
 
             // フォームの位置を設定する
             var size = ClientSize;

@@ -211,12 +211,12 @@ namespace MelreDex
             try
             {
                 // 設定の読み込み
-                FileStream strm = new FileStream(
+                using (FileStream strm = new FileStream(
                     Path.ChangeExtension(Application.ExecutablePath, ".setting"),
-                    FileMode.Open, FileAccess.Read, FileShare.Read);
-                XmlSerializer ser = new XmlSerializer(typeof(PoiEditorSetting));
-                setting = (PoiEditorSetting)ser.Deserialize(strm);
-                strm.Close();
+                    FileMode.Open, FileAccess.Read, FileShare.Read)) {
+                    XmlSerializer ser = new XmlSerializer(typeof(PoiEditorSetting));
+                    setting = (PoiEditorSetting)ser.Deserialize(strm);
+                }
                 // A saved size and position are applied as they are. StartPosition Manual is
                 // needed for Location to take effect.
                 Location = new Point(setting.PosX, setting.PosY);
@@ -441,6 +441,8 @@ namespace MelreDex
                         strFileName = fileDialog.FileName;
                         bModified = false;
                         updateTitle();
+                    } else {
+                        return false;
                     }
                 }
             }
@@ -902,7 +904,7 @@ namespace MelreDex
             string strErr = string.Empty;
             try {
                 // The stream is closed by the using block even if readFromStream throws.
-                using(FileStream fs = new FileStream(filename, FileMode.Open)) {
+                using(FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
                     bResult = readData.readFromStream(fs, out strErr);
                 }
             } catch (Exception e) {

@@ -270,10 +270,10 @@ namespace MelreDex
         /// </summary>
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            // OK closes the dialog only when the path box holds at least one non-whitespace
-            // character. Otherwise the dialog stays open with a warning and DialogResult stays
-            // unset.
-            if (this.textBoxBrowser.Text.Trim().Length == 0)
+            // With the specified browser chosen, OK closes the dialog only when the path box holds
+            // at least one non-whitespace character. Otherwise the dialog stays open with a
+            // warning and DialogResult stays unset.
+            if (this.OpenSpecifiedBrowser && this.textBoxBrowser.Text.Trim().Length == 0)
             {
                 MessageBox.Show(this, "ブラウザを指定してください", "オプション設定", 
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -190,8 +190,8 @@ namespace PoiEditor
 						point = new System.Double[2];
 						switch (this.degreetype) {
 						case 0:        //[ddd.dddd…]
-							point[1] = System.Double.Parse(strLat);
-							point[0] = System.Double.Parse(strLon);
+							point[1] = System.Double.Parse(strLat, System.Globalization.CultureInfo.InvariantCulture);
+							point[0] = System.Double.Parse(strLon, System.Globalization.CultureInfo.InvariantCulture);
 							break;
 						case 1:        //[dmmss.s…]
 							el = strLat.Split(':');
@@ -199,16 +199,16 @@ namespace PoiEditor
 							if (el.Length < 3) return null;
 							point[1] = System.Int16.Parse(el[0]);
 							point[1] += System.Int16.Parse(el[1])/60.0;
-							point[1] += System.Double.Parse(el[2])/3600.0;
+							point[1] += System.Double.Parse(el[2], System.Globalization.CultureInfo.InvariantCulture)/3600.0;
 							el = strLon.Split(':');
 							if (el.Length < 3) return null;
 							point[0] = System.Int16.Parse(el[0]);
 							point[0] += System.Int16.Parse(el[1])/60.0;
-							point[0] += System.Double.Parse(el[2])/3600.0;
+							point[0] += System.Double.Parse(el[2], System.Globalization.CultureInfo.InvariantCulture)/3600.0;
 							break;
 						case 2:        //[ssss.s…]
-							point[1] = System.Double.Parse(strLat)/3600.0;
-							point[0] = System.Double.Parse(strLon)/3600.0;
+							point[1] = System.Double.Parse(strLat, System.Globalization.CultureInfo.InvariantCulture)/3600.0;
+							point[0] = System.Double.Parse(strLon, System.Globalization.CultureInfo.InvariantCulture)/3600.0;
 							break;
 						}
 						// The datum flag reported back follows the service's surveying system, not
@@ -297,6 +297,7 @@ namespace PoiEditor
 			// hosts match the patterns.
 			target = System.Uri.UnescapeDataString(target).ToLower();
 			double[] r;
+			if (maps != null)
 			foreach (MapService ms in maps) {
 				r = ms.parseUrl(target,out isWGS);
 				if (r != null) {
@@ -327,16 +328,16 @@ namespace PoiEditor
 				if (el.Length == 7) {                   //[ddd mm ss.s]
 					point2[0] = System.Int16.Parse(el[1]);
 					point2[0] += System.Int16.Parse(el[2])/60.0;
-					point2[0] += System.Double.Parse(el[3])/3600.0;
+					point2[0] += System.Double.Parse(el[3], System.Globalization.CultureInfo.InvariantCulture)/3600.0;
 					point2[1] = System.Int16.Parse(el[4]);
 					point2[1] += System.Int16.Parse(el[5])/60.0;
-					point2[1] += System.Double.Parse(el[6])/3600.0;
+					point2[1] += System.Double.Parse(el[6], System.Globalization.CultureInfo.InvariantCulture)/3600.0;
 				}else if (el.Length == 3) {             //[ddd.dddd…]
-					point2[0] = System.Double.Parse(el[1]);
-					point2[1] = System.Double.Parse(el[2]);
+					point2[0] = System.Double.Parse(el[1], System.Globalization.CultureInfo.InvariantCulture);
+					point2[1] = System.Double.Parse(el[2], System.Globalization.CultureInfo.InvariantCulture);
 				}else if (el.Length == 4) {             //[ssss.s…]
-					point2[0] = System.Double.Parse(el[1])/3600.0;
-					point2[1] = System.Double.Parse(el[2])/3600.0;
+					point2[0] = System.Double.Parse(el[1], System.Globalization.CultureInfo.InvariantCulture)/3600.0;
+					point2[1] = System.Double.Parse(el[2], System.Globalization.CultureInfo.InvariantCulture)/3600.0;
 				} else return null;
 			}catch (System.Exception) {
 				return null;
@@ -344,7 +345,7 @@ namespace PoiEditor
 			// A generic match counts as WGS84 only when its host starts the URL of a service
 			// declared non-Tokyo. Otherwise it stays Tokyo.
 			System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^https?://"+el[0].ToLower(),System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-			for (int i = 0; i < maps.Length; i++) {
+			for (int i = 0; i < this.Count; i++) {
 				if ((!maps[i].iTokyo) && (reg.IsMatch(maps[i].internalurl))) {
 					isWGS = true;
 					break;

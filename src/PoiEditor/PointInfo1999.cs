@@ -392,13 +392,13 @@ namespace PoiEditor
 
         public override byte[] GetBinary()
         {
-            // Array size uses the encoded byte count while the length byte uses the character
-            // count; names longer than 255 characters wrap when cast to byte.
-            byte[] ptr = new byte[MINBLOCKSIZE + Encoding.Unicode.GetByteCount(_name)];
+            // The length byte holds at most 255 characters, so a longer name is cut to that.
+            string name = _name.Length > byte.MaxValue ? _name.Substring(0, byte.MaxValue) : _name;
+            byte[] ptr = new byte[MINBLOCKSIZE + Encoding.Unicode.GetByteCount(name)];
             Array.Clear(ptr, 0, MINBLOCKSIZE);
 
             ptr[0] = _genre;
-            ptr[1] = (byte)_name.Length;
+            ptr[1] = (byte)name.Length;
 
             Array.Copy(BitConverter.GetBytes(_lon), 0, ptr, 8, 4);
             Array.Reverse(ptr, 8, 4);
@@ -406,7 +406,7 @@ namespace PoiEditor
             Array.Copy(BitConverter.GetBytes(_lat), 0, ptr, 12, 4);
             Array.Reverse(ptr, 12, 4);
 
-            Encoding.Unicode.GetBytes(_name, 0, _name.Length, ptr, MINBLOCKSIZE);
+            Encoding.Unicode.GetBytes(name, 0, name.Length, ptr, MINBLOCKSIZE);
 
             return ptr;
         }

@@ -150,17 +150,17 @@ namespace PoiEditor
 
             try
             {
-                // Parse uses the current culture, so decimal separators must match it.
-                Info._lat = Double.Parse(blocks[1]);
-                Info._lon = Double.Parse(blocks[2]);
+                // Parse uses the invariant culture, as GetBinary does when it writes the line.
+                Info._lat = Double.Parse(blocks[1], System.Globalization.CultureInfo.InvariantCulture);
+                Info._lon = Double.Parse(blocks[2], System.Globalization.CultureInfo.InvariantCulture);
 
                 // Failures here keep the parsed coordinates; fields set before the failing parse
                 // stay, the rest keep defaults.
                 try
                 {
-                    Info._time = DateTime.ParseExact(blocks[4], "yyyy/M/d H:m:s", System.Globalization.DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.None);
                     Info._mapcode = Int32.Parse(blocks[3]);
                     Info._type = Int32.Parse(blocks[5]);
+                    Info._time = DateTime.ParseExact(blocks[4], "yyyy/M/d H:m:s", System.Globalization.DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.None);
                 }
                 catch { }
 
@@ -184,9 +184,8 @@ namespace PoiEditor
                 name = name.Remove(name.Length - 1);
             }
 
-            // Coordinates are formatted with the current culture, which must match the culture
-            // used when parsing.
-            string line = string.Format("{0},{1},{2},{3},{4:yyyy/M/d H:m:s},{5}\n",
+            // The line is formatted with the invariant culture, which the parse also uses.
+            string line = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4:yyyy/M/d H:m:s},{5}\n",
                 name,
                 _lat,
                 _lon,

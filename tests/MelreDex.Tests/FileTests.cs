@@ -63,19 +63,35 @@ namespace MelreDex.Tests
         [InlineData(PoiDataType.REGISTXR7)]
         public void EachFormatIsDetectedAndReadBack(PoiDataType type)
         {
-            PoiData2 written = Sample(type);
-            PoiData2 read = Read(Save(written));
-
-            Assert.Equal(type, read.currentDataType);
-            Assert.Equal(3, read.Count);
-            for (int i = 0; i < 3; i++)
+            InCommaCulture(() =>
             {
-                Assert.Equal(written[i].Name, read[i].Name);
-                Assert.Equal(written[i].LatitudeTokyo, read[i].LatitudeTokyo, 5);
-                Assert.Equal(written[i].LongitudeTokyo, read[i].LongitudeTokyo, 5);
-                Assert.Equal(written[i].Genre, read[i].Genre);
-                Assert.Equal(written[i].Dir, read[i].Dir);
-            }
+                PoiData2 written = Sample(type);
+                PoiData2 read = Read(Save(written));
+
+                Assert.Equal(type, read.currentDataType);
+                Assert.Equal(3, read.Count);
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Equal(written[i].Name, read[i].Name);
+                    Assert.Equal(written[i].LatitudeTokyo, read[i].LatitudeTokyo, 5);
+                    Assert.Equal(written[i].LongitudeTokyo, read[i].LongitudeTokyo, 5);
+                    Assert.Equal(written[i].Genre, read[i].Genre);
+                    Assert.Equal(written[i].Dir, read[i].Dir);
+                }
+                // Fields the list does not show, such as FavList's time, come back too.
+                Assert.Equal(Save(written), Save(read));
+            });
+        }
+
+        [Fact]
+        public void ANameLongerThanItsLengthByteIsCutAndTheNextPointIsKept()
+        {
+            PoiData2 data = Sample(PoiDataType.REGIST34);
+            data[0].Name = new string('名', 300);
+            PoiData2 read = Read(Save(data));
+            Assert.Equal(3, read.Count);
+            Assert.Equal(new string('名', 255), read[0].Name);
+            Assert.Equal("大阪城", read[1].Name);
         }
     
         [Fact]
@@ -105,12 +121,18 @@ namespace MelreDex.Tests
             MainForm form = new MainForm(null);
             string path = Path.GetTempFileName();
             File.WriteAllBytes(path, Save(Sample(PoiDataType.FAVLIST)));
-            Call(form, "MainForm_DragDrop", form, Drop(new DataObject(DataFormats.FileDrop, new[] { path })));
+            // The file is only read, so one that another program is reading opens too.
+            bool refused = false;
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (WhenShown<Form>(Answer(DialogResult.OK, () => refused = true)))
+            {
+                Call(form, "MainForm_DragDrop", form, Drop(new DataObject(DataFormats.FileDrop, new[] { path })));
+            }
+            Assert.False(refused);
             Assert.Equal(PoiDataType.FAVLIST, Get<PoiData2>(form, "data").currentDataType);
             Assert.Equal(3, Get<TreeView>(form, "treeView").Nodes.Count);
 
             File.WriteAllBytes(path, new byte[] { 0xff, 0xff, 0xff, 0xff, 0, 1, 2 });
-            bool refused = false;
             using (WhenShown<Form>(Answer(DialogResult.OK, () => refused = true)))
             {
                 Call(form, "MainForm_DragDrop", form, Drop(new DataObject(DataFormats.FileDrop, new[] { path })));
@@ -227,9 +249,12 @@ namespace MelreDex.Tests
         [Fact]
         public void KmlImportAddsTheNamedPlacemarks()
         {
-            KmlUtil.KmlData kml = Kml(KmlHead +
-                "<Style id=\"a\"><IconStyle><Icon>x.png</Icon></IconStyle></Style>" +
-                "<Style id=\"red\"><Icon>red.png</Icon></Style><Style id=\"red2\"><Icon>red.png</Icon></Style><Style id=\"blue\"><Icon>blue.png</Icon></Style>" +
+            KmlUtil.KmlData kml = null;
+            InCommaCulture(() => kml = Kml(KmlHead +
+                "<Style id=\"a\"><IconStyle><Icon><href>x.png</href></Icon></IconStyle></Style>" +
+                "<Style id=\"red\"><IconStyle><Icon><href>red.png</href></Icon></IconStyle></Style>" +
+                "<Style id=\"red2\"><IconStyle><Icon><href>red.png</href></Icon></IconStyle></Style>" +
+                "<Style id=\"blue\"><IconStyle><Icon><href>blue.png</href></Icon></IconStyle></Style>" +
                 "<Placemark><name>東京駅</name><description>d</description><styleUrl>#blue</styleUrl><Point><coordinates>139.767125,35.681236,0</coordinates></Point></Placemark>" +
                 "<Placemark><name>no description</name><Point><coordinates>139.7,35.6,0</coordinates></Point></Placemark>" +
                 "<Placemark><description>no name</description><Point><coordinates>139.7,35.6,0</coordinates></Point></Placemark>" +
@@ -237,9 +262,9 @@ namespace MelreDex.Tests
                 "<Placemark><name>one value</name><description/><Point><coordinates>139.7</coordinates></Point></Placemark>" +
                 "<Placemark><name>京都駅</name><description/><styleUrl>#red2</styleUrl><Point><coordinates>135.758766,34.985849</coordinates></Point></Placemark>" +
                 "<Placemark><name>elsewhere</name><description/><styleUrl>other.kml#red</styleUrl><Point><coordinates>135.1,34.1</coordinates></Point></Placemark>" +
-                "</Document></kml>");
+                "</Document></kml>"));
             Assert.Equal(3, kml.Count);
-            Assert.Equal(new[] { 1, 0, -1 }, new[] { kml[0].style, kml[1].style, kml[2].style });
+            Assert.Equal(new[] { 2, 1, -1 }, new[] { kml[0].style, kml[1].style, kml[2].style });
 
             // The loop of MenuItemKmlImport_Click.
             PoiData2 data = Sample(PoiDataType.REGIST34);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using PoiEditor;
 using Xunit;
+using static MelreDex.Tests.TestUtil;
 
 namespace MelreDex.Tests
 {
@@ -35,14 +36,17 @@ namespace MelreDex.Tests
             MapServices services = Shipped();
             Assert.Equal(new[] { "OpenStreetMap", "Google マップ" }, new[] { services[0].name, services[1].name });
             IPoint2 p = Point();
-            for (int i = 0; i < services.Count; i++)
+            InCommaCulture(() =>
             {
-                Assert.False(services[i].iTokyo);
-                bool isWGS;
-                double[] r = services.ExtractFromURI(services[i].getMapUrl(p), out isWGS);
-                Assert.True(isWGS);
-                AssertAt(p.LatitudeWGS, p.LongitudeWGS, r, 5);
-            }
+                for (int i = 0; i < services.Count; i++)
+                {
+                    Assert.False(services[i].iTokyo);
+                    bool isWGS;
+                    double[] r = services.ExtractFromURI(services[i].getMapUrl(p), out isWGS);
+                    Assert.True(isWGS);
+                    AssertAt(p.LatitudeWGS, p.LongitudeWGS, r, 5);
+                }
+            });
         }
 
         [Theory]
@@ -67,6 +71,11 @@ namespace MelreDex.Tests
 
             r = Shipped().ExtractFromURI("http://maps.example.jp/map?pos=e139.44.43.5n35.39.30.9", out isWGS);
             AssertAt(35 + 39 / 60.0 + 30.9 / 3600, 139 + 44 / 60.0 + 43.5 / 3600, r, 6);
+
+            // Without a loaded MapService.xml only the generic patterns apply.
+            InCommaCulture(() => r = new MapServices().ExtractFromURI("http://maps.example.jp/map?lat=35.65858&lon=139.74543", out isWGS));
+            Assert.False(isWGS);
+            AssertAt(35.65858, 139.74543, r, 5);
         }
 
         [Fact]
@@ -96,16 +105,17 @@ namespace MelreDex.Tests
             Assert.Equal(2, services.Count);
 
             IPoint2 p = Point();
-            bool isWGS;
+            bool isWGS = true;
             string dms = services[0].getMapUrl(p);
             Assert.Matches(@"^http://dms\.example/\?lat=35:39:\d+\.\d\d&lon=139:44:\d+\.\d\d$", dms);
-            double[] r = services.ExtractFromURI(dms, out isWGS);
+            double[] r = null;
+            InCommaCulture(() => r = services.ExtractFromURI(dms, out isWGS));
             Assert.False(isWGS);
             AssertAt(p.LatitudeTokyo, p.LongitudeTokyo, r, 5);
 
             string sec = services[1].getMapUrl(p);
             Assert.Matches(@"^http://sec\.example/\?y=128370\.\d&x=503083\.\d$", sec);
-            r = services.ExtractFromURI(sec, out isWGS);
+            InCommaCulture(() => r = services.ExtractFromURI(sec, out isWGS));
             Assert.True(isWGS);
             AssertAt(p.LatitudeWGS, p.LongitudeWGS, r, 4);
         }

@@ -143,6 +143,21 @@ namespace MelreDex.Tests
             return new DragEventArgs(data, 0, x, y, DragDropEffects.All, DragDropEffects.Move);
         }
 
+        /// <summary>Runs the action under a culture that writes "1.234,5" and dates as "14.12.2026".</summary>
+        public static void InCommaCulture(Action act)
+        {
+            System.Globalization.CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                act();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
         public static byte[] Save(PoiData2 data)
         {
             MemoryStream ms = new MemoryStream();

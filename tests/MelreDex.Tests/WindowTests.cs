@@ -126,6 +126,30 @@ namespace MelreDex.Tests
                 Assert.True(asked);
                 Assert.True(form.Visible);
 
+                // Yes, then a save that fails as on a full disk: the window and the edit stay.
+                string full = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".POI");
+                Process.Start("ln", "-s /dev/full " + full).WaitForExit();
+                IDisposable files = null, error = null;
+                bool failed = false;
+                using (WhenShown<Form>(Answer(DialogResult.Yes, () => files = WhenShown<Form>(shown =>
+                {
+                    FileDialog dialog = Get<FileDialog>(shown, "owner");
+                    ((SaveFileDialog)dialog).OverwritePrompt = false;
+                    System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = full;
+                    error = WhenShown<Form>(Answer(DialogResult.OK, () => failed = true));
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", own).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                }))))
+                {
+                    Click(form, "MenuItemFileExit_Click");
+                }
+                files.Dispose();
+                error.Dispose();
+                File.Delete(full);
+                Assert.True(failed);
+                Assert.True(form.Visible);
+                Assert.EndsWith("*", form.Text);
+
                 using (WhenShown<Form>(Answer(DialogResult.No)))
                 {
                     Click(form, "MenuItemFileExit_Click");
@@ -177,6 +201,16 @@ namespace MelreDex.Tests
             }
             Assert.True(warned);
             Assert.Equal(DialogResult.None, dialog.DialogResult);
+
+            // The default browser needs no path.
+            dialog.OpenSpecifiedBrowser = false;
+            warned = false;
+            using (WhenShown<Form>(Answer(DialogResult.OK, () => warned = true)))
+            {
+                Click(dialog, "buttonOK_Click");
+            }
+            Assert.False(warned);
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
         }
 
         [Fact]
