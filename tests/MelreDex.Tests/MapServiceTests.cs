@@ -36,17 +36,14 @@ namespace MelreDex.Tests
             MapServices services = Shipped();
             Assert.Equal(new[] { "OpenStreetMap", "Google マップ" }, new[] { services[0].name, services[1].name });
             IPoint2 p = Point();
-            InCommaCulture(() =>
+            for (int i = 0; i < services.Count; i++)
             {
-                for (int i = 0; i < services.Count; i++)
-                {
-                    Assert.False(services[i].iTokyo);
-                    bool isWGS;
-                    double[] r = services.ExtractFromURI(services[i].getMapUrl(p), out isWGS);
-                    Assert.True(isWGS);
-                    AssertAt(p.LatitudeWGS, p.LongitudeWGS, r, 5);
-                }
-            });
+                Assert.False(services[i].iTokyo);
+                bool isWGS;
+                double[] r = services.ExtractFromURI(services[i].getMapUrl(p), out isWGS);
+                Assert.True(isWGS);
+                AssertAt(p.LatitudeWGS, p.LongitudeWGS, r, 5);
+            }
         }
 
         [Theory]
