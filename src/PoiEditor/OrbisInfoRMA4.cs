@@ -24,31 +24,31 @@ namespace PoiEditor
             if (ptr.Length < offset + BLOCKSIZE)
                 return null;
 
-            OrbisInfoRMA4 OIRMA4_V405 = new OrbisInfoRMA4();
+            OrbisInfoRMA4 info = new OrbisInfoRMA4();
 
             byte[] bptr = new byte[4];
             Array.Copy(ptr, offset + 2, bptr, 0, 4);
             Array.Reverse(bptr);
-            OIRMA4_V405._lon = BitConverter.ToUInt32(bptr, 0);
+            info._lon = BitConverter.ToUInt32(bptr, 0);
 
             Array.Copy(ptr, offset + 6, bptr, 0, 4);
             Array.Reverse(bptr);
-            OIRMA4_V405._lat = BitConverter.ToUInt32(bptr, 0);
+            info._lat = BitConverter.ToUInt32(bptr, 0);
 
             // Two bytes copied into a four-byte buffer; only the first two are reversed and read
             // as the heading.
             Array.Copy(ptr, offset + 12, bptr, 0, 2);
             Array.Reverse(bptr, 0, 2);
-            OIRMA4_V405._dir = (short)BitConverter.ToInt16(bptr, 0);
+            info._dir = BitConverter.ToInt16(bptr, 0);
 
             // Rejects headings outside 0..360 unless it is NO_DIRECTION; offset is then left
             // unchanged.
-            if (OIRMA4_V405._dir < 0 || (OIRMA4_V405._dir > 360 && OIRMA4_V405._dir != NO_DIRECTION))
+            if (info._dir < 0 || (info._dir > 360 && info._dir != NO_DIRECTION))
                 return null;
 
             offset += BLOCKSIZE;
 
-            return OIRMA4_V405;
+            return info;
         }
 
         public override byte[] GetBinary()
@@ -69,7 +69,7 @@ namespace PoiEditor
         }
 
         /// <summary>
-        /// This function seems to detect if the .blb file is from a newer Ex version. Crude.
+        /// Checks the UDAT signature of an XROAD RM-A4000 orbis file and reads its record count.
         /// </summary>
         public static bool DetectHeader(byte[] ptr, out int HeaderSize, out int Count)
         {
@@ -78,7 +78,7 @@ namespace PoiEditor
             byte[] bptr = new byte[4];
             Array.Copy(ptr, 12, bptr, 0, 4);
             Array.Reverse(bptr);
-            Count = (int)BitConverter.ToInt32(bptr, 0);
+            Count = BitConverter.ToInt32(bptr, 0);
 
             // Byte 7 equal to 2 marks the coordinate-only variant; it matches the same byte 5
             // range as PointInfoRMA4.

@@ -55,7 +55,7 @@ namespace PoiEditor
         #region Properties
 
         /// <summary>
-        /// NAme of the POint of interest
+        /// Name of the point of interest
         /// </summary>
         public override String Name
         {
@@ -146,40 +146,40 @@ namespace PoiEditor
         /// </summary>
         public static OrbisInfo2 FromBytes(byte[] ptr, ref int offset)
         {
-            //A POI section of a .blb file requires at least 12 bytes
+            //A POI record requires at least 12 bytes
             if (ptr.Length - offset < BLOCKSIZE)
                 return null;
 
-            OrbisInfo2 OI2 = new OrbisInfo2();
+            OrbisInfo2 info = new OrbisInfo2();
 
-            //Copy first four bytes of .blb into a temporary array
+            //Copy first four bytes of the record into a temporary array
             byte[] bPtr = new byte[4];
             Array.Copy(ptr, offset, bPtr, 0, 4);
             //Reverse the array because of endian issue
             Array.Reverse(bPtr);
 
-            OI2._lon = BitConverter.ToUInt32(bPtr, 0);
+            info._lon = BitConverter.ToUInt32(bPtr, 0);
 
             //Reset temporary array to second four bytes
             Array.Copy(ptr, offset + 4, bPtr, 0, 4);
             Array.Reverse(bPtr);
-            OI2._lat = BitConverter.ToUInt32(bPtr, 0);
+            info._lat = BitConverter.ToUInt32(bPtr, 0);
 
             // Only two bytes are copied, so bytes 2..3 of bPtr still hold latitude data; just the
             // first two are reversed and read.
             Array.Copy(ptr, offset + 8, bPtr, 0, 2);
             Array.Reverse(bPtr, 0, 2);
-            OI2._dir = BitConverter.ToInt16(bPtr, 0);
+            info._dir = BitConverter.ToInt16(bPtr, 0);
 
             // A heading that is neither 0..360 nor NO_DIRECTION means the block is not a valid
             // record.
-            if (OI2._dir < 0 || (OI2._dir > 360 && OI2._dir != NO_DIRECTION))
+            if (info._dir < 0 || (info._dir > 360 && info._dir != NO_DIRECTION))
                 return null;
 
-            //This is why offset is references
+            //This is why offset is passed by reference
             offset += BLOCKSIZE;
 
-            return OI2;
+            return info;
         }
 
         public override byte[] GetBinary()
@@ -280,7 +280,7 @@ namespace PoiEditor
         #region Properties
 
         /// <summary>
-        /// NAme of the POint of interest
+        /// Name of the point of interest
         /// </summary>
         public override String Name
         {
@@ -350,7 +350,7 @@ namespace PoiEditor
 
         public static PointInfo34 FromBytes(byte[] ptr, ref int offset)
         {
-            //A POI section of a .blb file requires at least 16 bytes.
+            //A POI record requires at least 16 bytes.
             int minNeeded = ptr.Length - offset - MINBLOCKSIZE;
             if (minNeeded < 0)
                 return null;
@@ -385,7 +385,7 @@ namespace PoiEditor
 
             // A record is variable length, so the caller relies on this advance to find the next
             // one.
-            offset += MINBLOCKSIZE + nameLength; //This is why offset is references
+            offset += MINBLOCKSIZE + nameLength; //This is why offset is passed by reference
 
             return info;
         }

@@ -34,7 +34,7 @@ namespace PoiEditor
 
         #region Constructors
 
-        //Hide this, because only PointInfoLoader should make this
+        //Hide this, because only PoiData2 should make this
         internal PointInfoFavList()
         {
 
@@ -45,7 +45,7 @@ namespace PoiEditor
         #region Properties
 
         /// <summary>
-        /// NAme of the POint of interest
+        /// Name of the point of interest
         /// </summary>
         public override String Name
         {
@@ -200,7 +200,7 @@ namespace PoiEditor
         /// <summary>
         /// There is no header; every line counts as a record and detection always succeeds.
         /// </summary>
-        public static new bool  DetectHeader(byte[] ptr, out int HeaderSize, out int Count)
+        public static bool DetectHeader(byte[] ptr, out int HeaderSize, out int Count)
         {
             HeaderSize = 0;
             Count = 0;

@@ -73,7 +73,7 @@ namespace PoiEditor
         }
 
         /// <summary>
-        /// This function seems to detect if the .blb file is from a newer Ex version. Crude.
+        /// Checks the UDAT signature of an XROAD RM-A4000 file and reads its record count.
         /// </summary>
         public static bool DetectHeader(byte[] ptr, out int HeaderSize, out int Count)
         {
@@ -85,7 +85,7 @@ namespace PoiEditor
             Array.Reverse(bptr);
             // Record count is a big-endian 32-bit value at bytes 12..15; a negative count fails
             // detection.
-            Count = (int)BitConverter.ToInt32(bptr, 0);
+            Count = BitConverter.ToInt32(bptr, 0);
 
             // Byte 7 equal to 1 marks this named-point variant, and byte 5 below 7 separates it
             // from the Udat372 variant.

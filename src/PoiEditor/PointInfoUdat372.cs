@@ -62,7 +62,7 @@ namespace PoiEditor
             byte[] bptr = new byte[4];
             Array.Copy(ptr, 12, bptr, 0, 4);
             Array.Reverse(bptr);
-            Count = (int)BitConverter.ToInt32(bptr, 0);
+            Count = BitConverter.ToInt32(bptr, 0);
 
             return ptr[0] == 'U' && ptr[1] == 'D' && ptr[2] == 'A' && ptr[3] == 'T' &&
                 ptr[4] == 0x03 && ptr[5] >=7 && ptr[7] == 0x02 && Count >= 0;
