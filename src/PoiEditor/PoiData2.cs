@@ -91,8 +91,8 @@ namespace PoiEditor
                 return false;
             }
 
-            // The bound 8 is the number of PoiDataType members and must grow with the enum.
-            for (int index = 0; index < 8; index++)
+            // PoiDataType.MAX is one past the last member, so every format is tried.
+            for (int index = 0; index < (int)PoiDataType.MAX; index++)
             {
                 int count = 0;
                 int pos = 0;
@@ -102,8 +102,8 @@ namespace PoiEditor
                 // The loop tries each format in enum order and keeps the first that parses, so the
                 // order of PoiDataType members decides which format wins when several headers
                 // match; adding or reordering members changes detection.
-                PoiDataType detatype = (PoiDataType)index;
-                switch (detatype)
+                PoiDataType detectType = (PoiDataType)index;
+                switch (detectType)
                 {
                     case PoiDataType.MIN:
                     case PoiDataType.ORBIS:
@@ -338,18 +338,18 @@ namespace PoiEditor
         /// <summary>
         /// 指定した形式にポイントデータを変換します
         /// </summary>
-        /// <param name="destDetaType">変換先データ種別.</param>
-        public void convertFormat(PoiDataType destDetaType)
+        /// <param name="destDataType">変換先データ種別.</param>
+        public void convertFormat(PoiDataType destDataType)
         {
-            // The bound 8 matches the number of PoiDataType members; converting to the current
+            // PoiDataType.MAX is one past the last member; converting to the current
             // type is a no-op.
-            if (((int)destDetaType < 0) || ((int)destDetaType >= 8) || (destDetaType == this.currentDataType))
+            if ((destDataType < PoiDataType.MIN) || (destDataType >= PoiDataType.MAX) || (destDataType == this.currentDataType))
             {
                 return;
             }
 
             // The type is set first because createNewData builds points of the destination type.
-            this.datatype = destDetaType;
+            this.datatype = destDataType;
             for (int index = 0; index < this.data.Count; index++)
             {
                 // Only name, location, direction and genre are carried over; any other field of
