@@ -145,7 +145,7 @@ namespace MelreDex
                         services[i].name + " で開く", null, this.contextMenuService_Click);
                     item.Tag = services[i];
                     string tooltip;
-                    if (services[i].iTokyo)
+                    if (services[i].isTokyo)
                     {
                         tooltip = "測地系：日本測地系";
                     }

@@ -97,7 +97,7 @@ namespace PoiEditor
 			}
 			// Only name, url and degreetype are required. Decimals and surveying system may be
 			// absent, which leaves 0 decimals and WGS84.
-			this.valid = ((done&7)==7) ? true : false;
+			this.valid = ((done&7)==7);
 		}
 
 		public string getMapUrl(IPoint2 poi)
@@ -213,7 +213,7 @@ namespace PoiEditor
 						}
 						// The datum flag reported back follows the service's surveying system, not
 						// the URL.
-						isWGS = !this.iTokyo;
+						isWGS = !this.isTokyo;
 						return point;
 					}
 				}
@@ -224,7 +224,7 @@ namespace PoiEditor
 
 		public string name {get{return this.displayname;}}
 		public bool isValid {get{return this.valid;}}
-		public bool iTokyo {get{return this.tokyo;}}
+		public bool isTokyo {get{return this.tokyo;}}
 		public string internalurl {get{return this.url;}}
 		public string comment {get{return this._comment;}}
 
@@ -346,7 +346,7 @@ namespace PoiEditor
 			// declared non-Tokyo. Otherwise it stays Tokyo.
 			System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^https?://"+el[0].ToLower(),System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			for (int i = 0; i < this.Count; i++) {
-				if ((!maps[i].iTokyo) && (reg.IsMatch(maps[i].internalurl))) {
+				if ((!maps[i].isTokyo) && (reg.IsMatch(maps[i].internalurl))) {
 					isWGS = true;
 					break;
 				}

@@ -38,7 +38,7 @@ namespace MelreDex.Tests
             IPoint2 p = Point();
             for (int i = 0; i < services.Count; i++)
             {
-                Assert.False(services[i].iTokyo);
+                Assert.False(services[i].isTokyo);
                 bool isWGS;
                 double[] r = services.ExtractFromURI(services[i].getMapUrl(p), out isWGS);
                 Assert.True(isWGS);
