@@ -205,7 +205,7 @@ namespace MelreDex
             }
         }
 
-        /// <summmary>設定の読み込み</summmary>
+        /// <summary>設定の読み込み</summary>
         private bool LoadSetting()
         {
             try
@@ -1121,15 +1121,15 @@ namespace MelreDex
                 }
                 PoiDataType newType;
                 if (PoiData2.isOrbisType(data.currentDataType)) {
-                    newType = (PoiDataType)(
+                    newType =
                         fileDialog.FilterIndex == 1 ? PoiDataType.ORBIS :
-                            (fileDialog.FilterIndex == 2 ? PoiDataType.ORBIS_V2 : PoiDataType.ORBIS_RMA4));
+                            (fileDialog.FilterIndex == 2 ? PoiDataType.ORBIS_V2 : PoiDataType.ORBIS_RMA4);
                 } else {
-                    newType = (PoiDataType)(
+                    newType =
                         fileDialog.FilterIndex == 1 ? PoiDataType.MIN :
                             (fileDialog.FilterIndex == 2 ? PoiDataType.REGIST34 :
                                 fileDialog.FilterIndex == 3 ? PoiDataType.REGISTRMA4 :
-                                    fileDialog.FilterIndex == 4 ? PoiDataType.REGISTXR7 : PoiDataType.FAVLIST));
+                                    fileDialog.FilterIndex == 4 ? PoiDataType.REGISTXR7 : PoiDataType.FAVLIST);
                 }
                 bool bWasGenreUsed = data.hasGenre;
                 data.convertFormat(newType);
@@ -1272,14 +1272,14 @@ namespace MelreDex
                     }
                 }
             }
-            bool isMapMyWGS;
-            double[] coord = services.ExtractFromURI(strClipboardData, out isMapMyWGS);
+            bool isWGS;
+            double[] coord = services.ExtractFromURI(strClipboardData, out isWGS);
             if (coord == null) {
                 MessageBox.Show(this, "クリップボード上の文字列から経緯度を取得できませんでした", strAppName);
                 return;
             }
             IPoint2 pt = data.createNewData();
-            if (isMapMyWGS) {
+            if (isWGS) {
                 pt.setLocationWGS(coord[1], coord[0]);
 			}
 			else {
