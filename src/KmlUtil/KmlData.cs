@@ -77,9 +77,8 @@ namespace KmlUtil
             // Only Style elements directly under Document are read, so styles inside folders never
             // get a number.
             var styleNodes = doc.SelectNodes(@"/kmlns:kml/kmlns:Document/kmlns:Style", nsmgr);
-            foreach (Object objStyle in styleNodes)
+            foreach (XmlNode nodeStyle in styleNodes)
             {
-                XmlNode nodeStyle = (System.Xml.XmlNode)objStyle;
                 var attrId = nodeStyle.Attributes["id"];
                 if (attrId != null)
                 {
