@@ -147,7 +147,7 @@ namespace PoiEditor
                     for (int i = 0; i < count; i++)
                     {
                         IPoint2 poi = null;
-                        switch ((PoiDataType)index)
+                        switch (detectType)
                         {
                             case PoiDataType.MIN:
                                 poi = PointInfo12.FromBytes(buffer, ref pos);
@@ -193,7 +193,7 @@ namespace PoiEditor
                         if (valid2 || invalid < ((count + 1) / 2))
                         {
                             this.data = destData;
-                            this.datatype = (PoiDataType)index;
+                            this.datatype = detectType;
                             if (datatype == PoiDataType.REGISTRMA4
                                 || datatype == PoiDataType.ORBIS_RMA4
                                 || datatype == PoiDataType.REGISTXR7)
